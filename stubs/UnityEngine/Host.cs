@@ -195,13 +195,14 @@ namespace UnityEngine
                 rb.transform.localPosition += (Vector3)(rb.velocity * Time.fixedDeltaTime);
 
             Collider2D[] cs = Colliders().ToArray();
+            Rigidbody2D[] bodies = cs.Select(Body).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < cs.Length; i++)
                 for (int j = i + 1; j < cs.Length; j++)
                 {
-                    Rigidbody2D a = Body(cs[i]), b = Body(cs[j]);
                     Vector2 d = cs[i].center - cs[j].center, h = cs[i].half + cs[j].half;
-                    if ((a || b) && a != b && Math.Abs(d.x) < h.x && Math.Abs(d.y) < h.y) now.Add((cs[i], cs[j]));
+                    if ((bodies[i] || bodies[j]) && bodies[i] != bodies[j] && Math.Abs(d.x) < h.x && Math.Abs(d.y) < h.y)
+                        now.Add((cs[i], cs[j]));
                 }
             foreach ((Collider2D, Collider2D) p in contacts.Where(p => !now.Contains(p))) Touch(p, "Exit");
             foreach ((Collider2D, Collider2D) p in now) Touch(p, contacts.Contains(p) ? "Stay" : "Enter");
