@@ -118,6 +118,7 @@ static class Program
         {
             BombfishController fish = Add<BombfishController>("Bombfish", x, -2, "Fish");
             fish.explosionPrefab = explosion;
+            fish.Direction = BombfishController.DirEnum.RIGHT;
             Box(fish, 0.5f, 0.5f).gameObject.AddComponent<Rigidbody2D>();
         }
 

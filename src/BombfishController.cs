@@ -12,9 +12,9 @@ public class BombfishController : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-        // Launches to the right at the given speed whatever Direction says; FixedUpdate then turns
-        // the sprite to match the actual velocity.
-        GetComponent<Rigidbody2D>().velocity = Vector2.right * speed;
+        // Launches the way Direction says at the given speed; FixedUpdate then turns the sprite to
+        // match the actual velocity.
+        GetComponent<Rigidbody2D>().velocity = (Direction == DirEnum.LEFT ? Vector2.left : Vector2.right) * speed;
 	}
 	
 	void FixedUpdate () 

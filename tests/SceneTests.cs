@@ -49,7 +49,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void BombfishTurnsWithItsHeadingAndExplodesOnceOnTwoTreasures()
+    public void BombfishLaunchesAndTurnsWithItsHeadingAndExplodesOnceOnTwoTreasures()
     {
         BombfishController fish = null;
         Scene(() =>
@@ -60,6 +60,10 @@ public class SceneTests
             Body("Treasure", 0.8f, -0.2f);
         });
         Host.Run(0.02f);
+        Assert.Equal((BombfishController.DirEnum.LEFT, 0f), (fish.Direction, fish.transform.rotation.eulerAngles.y));
+        Assert.True(fish.GetComponent<Rigidbody2D>().velocity.x < 0);
+        fish.GetComponent<Rigidbody2D>().velocity = new Vector2(2, 0);
+        Host.Run(0.04f);
         Assert.Equal((BombfishController.DirEnum.RIGHT, 180f), (fish.Direction, fish.transform.rotation.eulerAngles.y));
         fish.GetComponent<Rigidbody2D>().velocity = new Vector2(-2, 0);
         Host.Run(0.04f);
