@@ -14,7 +14,7 @@ public class ProgressBarController : MonoBehaviour
         // Stretches the bar across its parent with a one-unit margin. Update then sets the right
         // anchor to the progress.
         rect.offsetMin = new Vector2(1, 1);
-        rect.offsetMax = new Vector2(1, 1);
+        rect.offsetMax = new Vector2(-1, -1);
         rect.anchorMin = new Vector2(0, 0);
         rect.anchorMax = new Vector2(1, 1);
 	}
@@ -31,7 +31,7 @@ public class ProgressBarController : MonoBehaviour
         {
             loadText.text = string.Format("STARTING!");
         }
-        rect.offsetMax = new Vector2(1,1);
+        rect.offsetMax = new Vector2(-1,-1);
         rect.anchorMax = new Vector2(percentage, 1);
 	}
 
