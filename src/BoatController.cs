@@ -42,7 +42,7 @@ public class BoatController : MonoBehaviour
                     if (h.collider.CompareTag("Treasure")) treasures.Add(h.collider);
                 }
             }
-            foreach (Collider2D t in treasures.ToArray())
+            foreach (Collider2D t in treasures)
             {
                 Debug.Log(t.gameObject);
                 if (t.transform.position.y < transform.position.y + magnetBox.offset.y)

@@ -143,9 +143,8 @@ public static class Game
             PlayerPrefs.SetFloat("version", version);
             PlayerPrefs.SetInt("levels", levels.Count);
             int i = 1;
-            foreach (var level in levels)
+            foreach (Level l in levels)
             {
-                Level l = level as Level;
                 Score += l.HighScore;
                 // Uses the same tab order as the loader reads: name, type, time, high score,
                 // access score.
@@ -161,9 +160,8 @@ public static class Game
             FileStream file = File.Create(savepath);
             StreamWriter writer = new StreamWriter(file);
 
-            foreach (var level in levels)
+            foreach (Level l in levels)
             {
-                Level l = level as Level;
                 Score += l.HighScore;
                 string data = string.Format("{0}\t{1}\t{2}\t{3}\t{4}",
                     l.Name, l.Type, l.LevelTime, l.HighScore, l.AccessScore);

@@ -14,7 +14,7 @@ public class Level {
         this.HighScore = highScore;
         this.Score = 0;
         this.LevelTime = seconds;
-        this.Timer = (float)seconds;
+        this.Timer = seconds;
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class ProgressBarController : MonoBehaviour
         }
         else
         {
-            loadText.text = string.Format("STARTING!");
+            loadText.text = "STARTING!";
         }
         rect.offsetMax = new Vector2(-1,-1);
         rect.anchorMax = new Vector2(percentage, 1);
