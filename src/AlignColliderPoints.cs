@@ -16,12 +16,12 @@ public class AlignColliderPoints : MonoBehaviour
 
         for (int i = 0; i < edge.pointCount; i++)
         {
-            Vector2 shift = edge.points[i];
+            Vector2 point = edge.points[i];
             // Snaps each coordinate to the nearest multiple of nearestFraction. Example: with 0.5,
             // 1.3 becomes 1.5.
-            shift.x = Mathf.Round(shift.x / nearestFraction) * nearestFraction;
-            shift.y = Mathf.Round(shift.y / nearestFraction) * nearestFraction;
-            points[i] = shift;
+            point.x = Mathf.Round(point.x / nearestFraction) * nearestFraction;
+            point.y = Mathf.Round(point.y / nearestFraction) * nearestFraction;
+            points[i] = point;
         }
         // Points are set as a new array because editing edge.points in place does not change the
         // collider.

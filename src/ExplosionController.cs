@@ -21,12 +21,12 @@ public class ExplosionController : MonoBehaviour
 
     IEnumerator SwellUp()
     {
-        CircleCollider2D radius = GetComponent<CircleCollider2D>();
+        CircleCollider2D circle = GetComponent<CircleCollider2D>();
         while (gameObject)
         {
             // Grows the radius by 0.5 units per second of fixed time, so it ends about 0.5 larger
             // than it started.
-            radius.radius += (Time.fixedDeltaTime * 0.5f);
+            circle.radius += (Time.fixedDeltaTime * 0.5f);
             yield return new WaitForFixedUpdate();
         }
     }

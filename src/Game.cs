@@ -52,9 +52,9 @@ public static class Game
             {
                 // The "version" key marks that Save has run in the web player; the level lines are
                 // stored under keys level1 to levelN.
-                int lvl = PlayerPrefs.GetInt("levels");
-                contents = new string[lvl];
-                for (int i = 0; i < lvl; i++)
+                int levelCount = PlayerPrefs.GetInt("levels");
+                contents = new string[levelCount];
+                for (int i = 0; i < levelCount; i++)
                 {
                     contents[i] = PlayerPrefs.GetString("level" + (i + 1));
                 }
